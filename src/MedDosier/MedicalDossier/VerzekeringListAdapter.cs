@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+ 
+namespace MedDossier
+{
+	public class VerzekeringListAdapter : BaseAdapter
+	{
+		private Activity context;
+		public List<AanvullendeVerzekering> items;
+				
+		public VerzekeringListAdapter(Activity context)
+		{
+			this.context = context;
+			UpdateData();
+		}
+		
+		public void UpdateData()
+		{
+			items = Session.SessionDossier.Persoonlijk.Verzekering.AanvullendeVerzekeringen.OrderBy(ens => ens.Naam).ToList();
+		}
+		
+		public override int Count { get { return items.Count; } }
+		 
+	    public override Java.Lang.Object GetItem(int position)
+	    {
+	        return position;
+	    }
+	 
+	    public override long GetItemId(int position)
+	    {
+	        return position;
+	    }
+		
+		public override View GetView(int position, View convertView, ViewGroup parent)
+		{
+			var item = items[position];
+			
+			var view = (convertView ??
+			            context.LayoutInflater.Inflate(
+			                Resource.Layout.VerzekeringLijstLayout,
+			                parent,
+			                false)) as LinearLayout;
+			
+			var naam = view.FindViewById<TextView>(Resource.Id.verzekeringnaam);
+			naam.SetText(item.Naam, TextView.BufferType.Normal);
+			
+			return view;
+		}
+		
+		public AanvullendeVerzekering GetItemAtPosition(int position)
+		{
+			return items[position];
+		}
+		
+		public override void NotifyDataSetChanged()
+		{
+		    base.NotifyDataSetChanged();
+		    UpdateData();
+		}
+	}
+}
