@@ -51,8 +51,8 @@ namespace MedDossier
 		{
 			RunOnUiThread (() =>
 			{
-				Utils.setArrayWaarde(Resource.Array.donor, Session.SessionDossier.Medisch.Donor, txtMedischeGegevensDonor, this);
-				Utils.setArrayWaarde(Resource.Array.bloedgroepen, Session.SessionDossier.Medisch.Bloedgroep, txtMedischeGegevensBloedgroep, this);
+				Utils.setArrayWaarde(Resource.Array.donor_array, Session.SessionDossier.Medisch.Donor, txtMedischeGegevensDonor, this);
+				Utils.setArrayWaarde(Resource.Array.bloedgroep_array, Session.SessionDossier.Medisch.Bloedgroep, txtMedischeGegevensBloedgroep, this);
 				
 				txtMedischeGegevensBovendruk.Text = Session.SessionDossier.Medisch.BloeddrukHoog;
 				txtMedischeGegevensOnderdruk.Text = Session.SessionDossier.Medisch.BloeddrukLaag;

@@ -107,7 +107,7 @@ namespace MedDossier
 		{
 	        txtPersoonlijkeGegevensNaam.Text = Session.SessionDossier.Persoonlijk.Naam;
 	        txtPersoonlijkeGegevensGeboorteDatum.Text = Session.SessionDossier.Persoonlijk.GeboorteDatum;
-	        Utils.setArrayWaarde(Resource.Array.geslacht, Session.SessionDossier.Persoonlijk.Geslacht, txtPersoonlijkeGegevensGeslacht, this);
+	        Utils.setArrayWaarde(Resource.Array.Geslacht, Session.SessionDossier.Persoonlijk.Geslacht, txtPersoonlijkeGegevensGeslacht, this);
 	        txtPersoonlijkeGegevensLengte.Text = Session.SessionDossier.Medisch.Lengte;
 	        txtPersoonlijkeGegevensGewicht.Text = Session.SessionDossier.Medisch.Gewicht;
 	        txtPersoonlijkeGegevensTelefoonnummer.Text = Session.SessionDossier.Persoonlijk.Telefoonnummer;

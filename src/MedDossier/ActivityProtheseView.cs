@@ -35,7 +35,7 @@ namespace MedDossier
             record = Session.SessionDossier.Medisch.Hulpmiddelen [index];
             txtNaam.Text = record.Naam;
 
-			Utils.setArrayWaarde (Resource.Array.hulpmiddelen, record.Soort, txtType, this);
+			Utils.setArrayWaarde (Resource.Array.hulpmiddel_types, record.Soort, txtType, this);
         }
 
 		protected override void OnResume ()
