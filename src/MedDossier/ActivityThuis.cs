@@ -46,7 +46,7 @@ namespace MedDossier
 
 			btnNood = FindViewById<Button> (Resource.Id.btnNood);
 			btnNood.Click += delegate {
-				base.StartActivity (typeof(ActivityCrisisView));
+				base.StartActivity (typeof(ActivityNood));
 			};
 
 			btnAED = FindViewById<Button> (Resource.Id.btnAED);

@@ -1,4 +1,5 @@
-// Stand-in for Android.Locations: the phone's location provider; fixes come from the device's `location` command.
+// Stand-in for Android.Locations: the phone's location provider, whose fixes come from the device's `location`
+// command, and a Geocoder that gives the address of the nearest known place (Places.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,9 +104,23 @@ namespace Android.Locations
 		{
 		}
 
+		// The addresses of the known places (Places.cs), nearest to the position first.
 		public IList<Address> GetFromLocation(double latitude, double longitude, int maxResults)
 		{
-			throw new NotImplementedException("Geocoder: issue 8");
+			double scale = Math.Cos(latitude * Math.PI / 180);
+			return Android.Host.Places.Data.Split('\n').Select(line => line.Split(';'))
+				.OrderBy(p => Math.Pow(Coordinate(p[0]) - latitude, 2) + Math.Pow((Coordinate(p[1]) - longitude) * scale, 2))
+				.Take(maxResults).Select(p =>
+				{
+					var address = new Address();
+					address.Lines.AddRange(p.Skip(2));
+					return address;
+				}).ToList();
+		}
+
+		private static double Coordinate(string text)
+		{
+			return double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }
