@@ -115,6 +115,22 @@ namespace Android.Provider
 		{
 			public static readonly Android.Net.Uri ContentUri = Android.Net.Uri.Parse("content://com.android.contacts/contacts");
 		}
+
+		public static class CommonDataKinds
+		{
+			// The phone rows: one for each contact's number.
+			public static class Phone
+			{
+				public static readonly Android.Net.Uri ContentUri = Android.Net.Uri.Parse("content://com.android.contacts/data/phones");
+				public const string Number = "data1";
+
+				public static class InterfaceConsts
+				{
+					public const string DisplayName = "display_name";
+					public const string LookupKey = "lookup";
+				}
+			}
+		}
 	}
 }
 

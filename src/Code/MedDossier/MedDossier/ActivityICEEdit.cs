@@ -85,6 +85,13 @@ namespace MedDossier {
 
                 string[] split = data.Data.EncodedPath.Split('/');
                 string lastPart = split[3];
+
+                var cursor = ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, new string[] { ContactsContract.CommonDataKinds.Phone.InterfaceConsts.DisplayName, ContactsContract.CommonDataKinds.Phone.Number }, ContactsContract.CommonDataKinds.Phone.InterfaceConsts.LookupKey + " = ?", new string[] { lastPart }, null);
+                if (cursor.MoveToFirst()) {
+                    tbxNaam.Text = cursor.GetString(0);
+                    tbxTelefoonnummer.Text = cursor.GetString(1);
+                }
+                cursor.Close();
             }
             else {
                 return;

@@ -89,6 +89,14 @@ namespace MedDossier
 				
 				string[] uri_splitt = data.Data.EncodedPath.Split(new Char [] { '/' });
 				string id = uri_splitt[3];
+				
+				var cursor = ContentResolver.Query(ContactsContract.CommonDataKinds.Phone.ContentUri, new string[] { ContactsContract.CommonDataKinds.Phone.InterfaceConsts.DisplayName, ContactsContract.CommonDataKinds.Phone.Number }, ContactsContract.CommonDataKinds.Phone.InterfaceConsts.LookupKey + " = ?", new string[] { id }, null);
+				if (cursor.MoveToFirst())
+				{
+					tbxNaam.Text = cursor.GetString(0);
+					tbxTelefoonnummer.Text = cursor.GetString(1);
+				}
+				cursor.Close();
 			}
 		}
 		
