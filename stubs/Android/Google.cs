@@ -179,7 +179,7 @@ namespace Android.Gms.Maps
 
 		internal override string Details()
 		{
-			return string.Format(CultureInfo.InvariantCulture, " map at {0}, {1} zoom {2}", map.Target.Latitude, map.Target.Longitude, map.Zoom);
+			return string.Format(CultureInfo.InvariantCulture, " map at {0:0.#######}, {1:0.#######} zoom {2}", map.Target.Latitude, map.Target.Longitude, map.Zoom);
 		}
 	}
 
