@@ -244,7 +244,7 @@ namespace Android.App
 		{
 			int index = Buttons.FindIndex(b => b.Key == text);
 			if (index < 0)
-				throw new ArgumentException("The dialog has no button " + text);
+				throw new CommandException("the dialog has no button " + text);
 			Buttons[index].Value?.Invoke(this, new DialogClickEventArgs(-1 - index));
 			Dismiss();
 		}
@@ -253,7 +253,7 @@ namespace Android.App
 		internal void Choose(int which)
 		{
 			if (Items == null || which < 0 || which >= Items.Length)
-				throw new ArgumentException("The dialog has no item " + which);
+				throw new CommandException("the dialog has no item " + which);
 			CheckedItem = which;
 			ItemClicked?.Invoke(this, new DialogClickEventArgs(which));
 		}

@@ -247,7 +247,7 @@ namespace Android.Widget
 		internal void PerformItemClick(int position)
 		{
 			if (Adapter == null || position < 0 || position >= Adapter.Count)
-				throw new ArgumentOutOfRangeException(nameof(position), "no item " + position);
+				throw new CommandException("no item " + position);
 			ItemClick?.Invoke(this, new ItemClickEventArgs(this, Items().ElementAt(position), position, Adapter.GetItemId(position)));
 		}
 
