@@ -45,7 +45,7 @@ namespace Android.Graphics
 
 		public bool Compress(CompressFormat format, int quality, Stream stream)
 		{
-			using (SKData data = SKImage.FromBitmap(Image).Encode(format == CompressFormat.Png ? SKEncodedImageFormat.Png : SKEncodedImageFormat.Jpeg, quality))
+			using (SKData data = SKImage.FromBitmap(Image).Encode(SKEncodedImageFormat.Jpeg, quality))
 				data.SaveTo(stream);
 			stream.Flush();
 			return true;
@@ -58,8 +58,7 @@ namespace Android.Graphics
 
 		public enum CompressFormat
 		{
-			Jpeg,
-			Png
+			Jpeg
 		}
 
 		public enum Config

@@ -96,11 +96,6 @@ namespace Android.Provider
 					public const string DateAdded = "date_added";
 				}
 			}
-
-			public static class ImageColumns
-			{
-				public const string Data = "_data";
-			}
 		}
 
 		public static class ImageColumns

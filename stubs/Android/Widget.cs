@@ -126,9 +126,6 @@ namespace Android.Widget
 
 		public enum ScaleType
 		{
-			Center,
-			CenterCrop,
-			FitCenter,
 			FitXy
 		}
 
