@@ -81,7 +81,7 @@ namespace MedDossier
 			}
 			else {
 				dossieritem = new MiniDossier();
-				Session.SessionMiniDossier = null;
+				Session.SessionMiniDossier = dossieritem;
 				date = DateTime.Today;
 				tbrVerwijderen.Visibility = ViewStates.Invisible;
 			}
@@ -99,6 +99,9 @@ namespace MedDossier
 	
 			btnTop.Click += btnTop_Click;
 			
+			if (dossieritem.Fotos == null) {
+				dossieritem.Fotos = new List<string>();
+			}
 			Utils.toonFotos(this, galFotos, dossieritem.Fotos, "medischdossier", true);
 			
 			// display the current date
@@ -158,12 +161,9 @@ namespace MedDossier
 				var imageThumbFilename = fileFilename.Replace (".jpg", "_thumb.jpg");
 				Utils.createThumbnail(pathfoto, Path.Combine(sdDir, imageThumbFilename), 800, 480);
 
-				if (dossieritem.Fotos == null) {
-					dossieritem.Fotos = new List<string>();
-				}
 				dossieritem.Fotos.Add(imageThumbFilename);
 				
-				Utils.toonFotos(this, galFotos, dossieritem.Fotos, "medischdossier", true);
+				((FotoListAdapter)galFotos.Adapter).NotifyDataSetChanged();
 			}
 		}
 		
