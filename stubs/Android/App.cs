@@ -23,7 +23,6 @@ namespace Android.App
 	public enum Result
 	{
 		Canceled = 0,
-		FirstUser = 1,
 		Ok = -1
 	}
 
@@ -50,7 +49,6 @@ namespace Android.App
 		public Intent Intent { get; set; }
 		public Activity Parent { get; internal set; }
 		public bool IsChild { get { return Parent != null; } }
-		public bool IsFinishing { get; internal set; }
 		public Window Window { get { return window ?? (window = new Window(this)); } }
 		public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
 		public IWindowManager WindowManager { get { return Phone.Current.WindowManager; } }
@@ -201,14 +199,12 @@ namespace Android.App
 				child.Intent = intent;
 				child.Parent = this;
 				Children[tag] = child;
-				Current = child;
-				TabHost.TabContent.RemoveAllViews();
-				TabHost.TabContent.AddView(child.Window.Decor);
-				Phone.Current.MoveTo(child, State.Created);
 			}
 			Current = child;
 			TabHost.TabContent.RemoveAllViews();
 			TabHost.TabContent.AddView(child.Window.Decor);
+			if (child.State == State.New)
+				Phone.Current.MoveTo(child, State.Created);
 			if (State > State.Created)
 				Phone.Current.MoveTo(child, State);
 		}

@@ -166,7 +166,6 @@ namespace Android.Content
 
 	public enum FileCreationMode
 	{
-		Private = 0,
 		Append = 32768
 	}
 
@@ -284,7 +283,6 @@ namespace Android.Content.PM
 
 	public class PackageInfo : Java.Lang.Object
 	{
-		public string PackageName { get; internal set; }
 		public string VersionName { get; internal set; }
 	}
 
@@ -296,7 +294,7 @@ namespace Android.Content.PM
 			XElement manifest = Phone.Current.App.Manifest;
 			if ((string)manifest.Attribute("package") != packageName)
 				throw new InvalidOperationException("Package not installed: " + packageName);
-			return new PackageInfo { PackageName = packageName, VersionName = (string)manifest.Attribute(AppResources.Ns + "versionName") };
+			return new PackageInfo { VersionName = (string)manifest.Attribute(AppResources.Ns + "versionName") };
 		}
 	}
 }

@@ -233,7 +233,6 @@ namespace Android.Host
 				if (!Stack.Contains(activity))
 					return;
 				bool wasTop = activity == Top;
-				activity.IsFinishing = true;
 				Stack.Remove(activity);
 				Destroy(activity);
 				if (!wasTop)

@@ -14,7 +14,6 @@ namespace Android.Database
 	{
 		int Count { get; }
 		bool MoveToFirst();
-		bool MoveToNext();
 		int GetColumnIndex(string columnName);
 		string GetString(int columnIndex);
 		int GetInt(int columnIndex);
@@ -40,11 +39,6 @@ namespace Android.Database
 		{
 			position = 0;
 			return rows.Count > 0;
-		}
-
-		public bool MoveToNext()
-		{
-			return ++position < rows.Count;
 		}
 
 		public int GetColumnIndex(string columnName)

@@ -28,10 +28,8 @@ namespace Android.Views
 	{
 		public View(Context context)
 		{
-			Context = context;
 		}
 
-		public Context Context { get; private set; }
 		public int Id { get; set; }
 		public ViewStates Visibility { get; set; }
 		public bool Enabled { get; set; } = true;

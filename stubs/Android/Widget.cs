@@ -28,9 +28,7 @@ namespace Android.Widget
 
 		public enum BufferType
 		{
-			Normal,
-			Spannable,
-			Editable
+			Normal
 		}
 
 		public string Text
@@ -410,8 +408,7 @@ namespace Android.Widget
 
 	public enum ToastLength
 	{
-		Short = 0,
-		Long = 1
+		Short = 0
 	}
 
 	public class Toast : Java.Lang.Object
