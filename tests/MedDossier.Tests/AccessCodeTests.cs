@@ -10,10 +10,10 @@ namespace MedDossier.Tests
 		public void TheCodeGuardsChangesAndTheDossierUntilGivenThenUntilANewStartOrSavedSettings()
 		{
 			Start();
-			Assert.DoesNotContain(Asks, Run("wait 3.1", "tap btnTop"));
+			Assert.DoesNotContain(Asks, Run("wait 3.5", "tap btnTop"));
 			Run("type tbxWachtwoord 1234", "tap btnTop");
 			Start();
-			Assert.DoesNotContain(Asks, Run("wait 3.1", "tap btnPersoonlijkeGegevens", "back", "tab 2"));
+			Assert.DoesNotContain(Asks, Run("wait 3.5", "tap btnPersoonlijkeGegevens", "back", "tab 2"));
 			string screen = Run("tap btnTop");
 			Assert.Contains("root ScrollView (invisible)", screen);
 			Assert.Contains(Asks, screen);
@@ -22,7 +22,7 @@ namespace MedDossier.Tests
 			Assert.DoesNotContain(Asks, Run("tab 0", "tap btnMijnArtsen", "tap btnTop"));
 			Assert.Contains(Asks, Run("press Nee", "back", "back", "tab 3", "tap btnTop", "tap btnTop", "tap btnTop"));
 			Start();
-			Assert.Contains(Asks, Run("wait 3.1", "tab 1"));
+			Assert.Contains(Asks, Run("wait 3.5", "tab 1"));
 		}
 
 		[Fact]

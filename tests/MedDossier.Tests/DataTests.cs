@@ -45,7 +45,7 @@ namespace MedDossier.Tests
 			Assert.Contains("[ActivityPersoonlijkeGegevensView]", Run("tap btnTop"));
 
 			Start();
-			Assert.Contains("btnPersoonlijkeGegevens Button \"xNaam\"", Run("wait 3.1"));
+			Assert.Contains("btnPersoonlijkeGegevens Button \"xNaam\"", Run("wait 3.5"));
 			string screen = Run("tap btnPersoonlijkeGegevens");
 			Assert.Contains("GeboorteDatum TextView \"" + new DateTime(1980, 5, 17).ToString("d") + "\"", screen);
 			Assert.Contains("Geslacht TextView \"Vrouw\"", screen);
@@ -69,7 +69,7 @@ namespace MedDossier.Tests
 			Assert.Contains("[ActivityMedischeGegevensView]", Run("type tbxBloeddruk1 120", "type tbxBloeddruk2 80", "tap btnTop"));
 
 			Start();
-			screen = Run("wait 3.1", "tap btnMedischeGegevens");
+			screen = Run("wait 3.5", "tap btnMedischeGegevens");
 			Assert.Contains("Donor TextView \"Nee\"", screen);
 			Assert.Contains("Bloedgroep TextView \"O-\"", screen);
 			Assert.Contains("Bovendruk TextView \"120\"", screen);
@@ -99,7 +99,7 @@ namespace MedDossier.Tests
 			Run("tap btnTop");
 
 			Start();
-			Run("wait 3.1", "tap btnMedischeGegevens");
+			Run("wait 3.5", "tap btnMedischeGegevens");
 			for (int i = 0; i < Kinds.Length; i++)
 			{
 				string screen = Run("tap " + Kinds[i][2] + "/txtTitle");

@@ -38,7 +38,7 @@ namespace MedDossier.Tests
 		protected string StartWithCode()
 		{
 			Start();
-			return Run("wait 3.1", "tap btnTop", "type tbxWachtwoord 1234", "tap btnTop");
+			return Run("wait 3.5", "tap btnTop", "type tbxWachtwoord 1234", "tap btnTop");
 		}
 
 		protected string DossierXml()

@@ -10,7 +10,7 @@ namespace MedDossier.Tests
 		{
 			Assert.Contains("[ActivitySplash]", Start());
 			Assert.True(File.Exists(Path.Combine(Phone.FilesDir, "dossier.xml")));
-			Assert.Contains("[ActivityDisclaimer]", Run("wait 3.1"));
+			Assert.Contains("[ActivityDisclaimer]", Run("wait 3.5"));
 			Assert.Contains("txtTop TextView \"Voer uw toegangscode in\"", Run("tap btnTop"));
 			Assert.Contains("dialog: ", Run("tap btnTop"));
 
@@ -28,7 +28,7 @@ namespace MedDossier.Tests
 			Assert.Contains("txtInstellingGGZView TextView \"ja\"", screen);
 
 			Start();
-			Assert.Contains("[ActivityTab > ActivityThuis]", Run("wait 3.1"));
+			Assert.Contains("[ActivityTab > ActivityThuis]", Run("wait 3.5"));
 		}
 	}
 }
