@@ -34,10 +34,8 @@ namespace Android.Locations
 	{
 		public Location(string provider)
 		{
-			Provider = provider;
 		}
 
-		public string Provider { get; private set; }
 		public double Latitude { get; set; }
 		public double Longitude { get; set; }
 	}
