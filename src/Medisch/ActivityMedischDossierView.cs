@@ -41,7 +41,8 @@ namespace MedDossier
 			index = this.Intent.GetIntExtra("index", -1);
 			dossieritem = Session.SessionMiniDossier;
 			
-			Utils.toonFotos(this, galFotos, dossieritem.Fotos, "medischdossier", false);
+			if (dossieritem != null)
+				Utils.toonFotos(this, galFotos, dossieritem.Fotos, "medischdossier", false);
 		}
 				
 		void UpdateValues ()

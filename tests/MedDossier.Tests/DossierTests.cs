@@ -85,6 +85,7 @@ namespace MedDossier.Tests
 			Assert.Contains("dossier-item verwijderen?", Run("tap btnTop", "tap btnVerwijderen"));
 			Assert.DoesNotContain("Oud", Run("press Ja"));
 			Assert.DoesNotContain("Oud", DossierXml());
+			Assert.Contains("[ActivityTab > ActivityMedischDossier]", Run("start ActivityMedischDossierView"));
 		}
 
 		[Fact]
