@@ -64,7 +64,7 @@ public class ArtsenSelectListAdapter : BaseAdapter
 	
 	public override void NotifyDataSetChanged()
 	{
-	    base.NotifyDataSetChanged();
 	    UpdateData();
+	    base.NotifyDataSetChanged();
 	}		
 }

@@ -58,8 +58,8 @@ namespace MedDossier
 		
 		public override void NotifyDataSetChanged()
 		{
-		    base.NotifyDataSetChanged();
 		    UpdateData();
+		    base.NotifyDataSetChanged();
 		}
 	}
 }

@@ -60,8 +60,8 @@ namespace MedDossier
 		
 		public override void NotifyDataSetChanged()
 		{
-		    base.NotifyDataSetChanged();
 		    UpdateData();
+		    base.NotifyDataSetChanged();
 		}
 	}
 }
