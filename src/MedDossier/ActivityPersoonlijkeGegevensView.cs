@@ -147,8 +147,8 @@ namespace MedDossier
         		imgID1.SetScaleType (ImageView.ScaleType.FitXy);
 				
 				
-                largeBitmap.Dispose();
-                smallBitmap.Dispose();
+                largeBitmap?.Dispose();
+                smallBitmap?.Dispose();
 			}
 			
 			//ID2
@@ -166,8 +166,8 @@ namespace MedDossier
 				imgID2.DrawingCacheEnabled = true;
         		imgID2.SetScaleType (ImageView.ScaleType.FitXy);
 				
-                largeBitmap.Dispose();
-                smallBitmap.Dispose();
+                largeBitmap?.Dispose();
+                smallBitmap?.Dispose();
 			}
 		}
         protected override void OnResume()

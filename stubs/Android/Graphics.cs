@@ -105,9 +105,11 @@ namespace Android.Media
 {
 	public static class ThumbnailUtils
 	{
-		// Scales the picture to cover width x height and crops the middle of it.
+		// Scales the picture to cover width x height and crops the middle of it; no picture gives none.
 		public static Android.Graphics.Bitmap ExtractThumbnail(Android.Graphics.Bitmap source, int width, int height)
 		{
+			if (source == null)
+				return null;
 			float scale = Math.Max((float)width / source.Width, (float)height / source.Height);
 			float left = (width - source.Width * scale) / 2, top = (height - source.Height * scale) / 2;
 			var thumbnail = new SKBitmap(width, height);

@@ -139,7 +139,7 @@ namespace Android.Widget
 
 		public void SetImageBitmap(Bitmap bitmap)
 		{
-			image = "bitmap " + bitmap.Width + "x" + bitmap.Height;
+			image = bitmap != null ? "bitmap " + bitmap.Width + "x" + bitmap.Height : null;
 		}
 
 		public void SetImageURI(Android.Net.Uri uri)

@@ -46,6 +46,11 @@ namespace MedDossier.Tests
 			Assert.Contains("imgID1 ImageView bitmap 250x150", Run("tap imgID1", "photo " + Picture(), "tap btnTop"));
 			Assert.Contains(Path.GetFileName(Directory.GetFiles(Phone.FilesDir, "*_id1.jpg")[0]), DossierXml());
 			Assert.Contains("btnVerwijderen Button \"Verwijderen\" (invisible)", Run("tap imgID1"));
+
+			// A stored photo whose file is gone shows no picture in the view and the edit screen.
+			File.Delete(Directory.GetFiles(Phone.FilesDir, "*_id1.jpg")[0]);
+			Assert.Contains("imgID1 ImageView\n", Run("back"));
+			Assert.Contains("imgID1 ImageView\n", Run("tap btnTop"));
 		}
 
 		// A new item: its photos show, a tap opens the photo once, and delete works before the item is saved.

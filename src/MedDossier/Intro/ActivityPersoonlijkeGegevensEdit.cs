@@ -259,8 +259,8 @@ namespace MedDossier
 				imgID1.DrawingCacheEnabled = true;
 				imgID1.SetScaleType(ImageView.ScaleType.FitXy);
 				
-				bitmap.Dispose();
-				bitmapScaled.Dispose ();
+				bitmap?.Dispose();
+				bitmapScaled?.Dispose ();
 			}
 			
 			if(Session.SessionDossier.Persoonlijk.Paspoort.Foto2 == string.Empty || Session.SessionDossier.Persoonlijk.Paspoort.Foto2 == null){
@@ -273,8 +273,8 @@ namespace MedDossier
 				imgID2.DrawingCacheEnabled = true;
 				imgID2.SetScaleType(ImageView.ScaleType.FitXy);
 				
-				bitmap.Dispose();
-				bitmapScaled.Dispose ();
+				bitmap?.Dispose();
+				bitmapScaled?.Dispose ();
 			}
 		}
 		protected override void OnResume ()
