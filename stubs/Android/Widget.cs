@@ -437,9 +437,10 @@ namespace Android.Webkit
 		{
 		}
 
+		// The data is read as a data: URL's, as on Android: a '#' begins its fragment and %XX is a byte.
 		public void LoadData(string data, string mimeType, string encoding)
 		{
-			page = data;
+			page = Uri.UnescapeDataString(data.Split('#')[0]);
 		}
 
 		// The page as text: paragraphs on their own lines.

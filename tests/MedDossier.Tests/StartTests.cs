@@ -10,7 +10,10 @@ namespace MedDossier.Tests
 		{
 			Assert.Contains("[ActivitySplash]", Start());
 			Assert.True(File.Exists(Path.Combine(Phone.FilesDir, "dossier.xml")));
-			Assert.Contains("[ActivityDisclaimer]", Run("wait 3.5"));
+			string disclaimer = Run("wait 3.5");
+			Assert.Contains("[ActivityDisclaimer]", disclaimer);
+			Assert.Contains("privégegevens.\n", disclaimer);
+			Assert.Contains("012-3456780.\"", disclaimer);
 			Assert.Contains("txtTop TextView \"Voer uw toegangscode in\"", Run("tap btnTop"));
 			Assert.Contains("dialog: ", Run("tap btnTop"));
 

@@ -43,7 +43,7 @@ namespace MedDossier
 			sb.Append("</div></body></html>");
 			
 			disclaimer.SetBackgroundColor(Color.Transparent);
-			disclaimer.LoadData(sb.ToString(), "text/html", "UTF-8");
+			disclaimer.LoadData(System.Uri.EscapeDataString(sb.ToString()), "text/html", "UTF-8");
 
 			btnTop.Click += new EventHandler(btnTop_Click);
 		}
