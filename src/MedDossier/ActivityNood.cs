@@ -112,7 +112,8 @@ namespace MedDossier
             crit.Accuracy = Accuracy.NoRequirement;
             crit.PowerRequirement = Power.NoRequirement;
             string provider = _locMgr.GetBestProvider(crit, true);
-            _locMgr.RequestLocationUpdates(provider, 2000, 1, this);
+            if (provider != null)
+                _locMgr.RequestLocationUpdates(provider, 2000, 1, this);
         }
 		
 		protected override void OnPause()
@@ -127,7 +128,15 @@ namespace MedDossier
             new System.Threading.Thread(new System.Threading.ThreadStart(() =>
                 {
                     Geocoder gc = new Geocoder(this);
-                    IList<Address> addresses = gc.GetFromLocation(location.Latitude, location.Longitude, 1);
+                    IList<Address> addresses = null;
+                    try
+                    {
+                        addresses = gc.GetFromLocation(location.Latitude, location.Longitude, 1);
+                    }
+                    catch (Java.IO.IOException)
+                    {
+                        // Geen netwerk of geen geocoder: geen adres
+                    }
     
                     RunOnUiThread(() =>
                     {

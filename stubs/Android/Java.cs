@@ -21,8 +21,8 @@ namespace Java.Lang
 
 namespace Java.IO
 {
-	// The app only imports this namespace.
-	internal class Placeholder
+	// Java's IOException, which Android's Geocoder throws with no network or service (this phone's always answers).
+	public class IOException : Exception
 	{
 	}
 }
