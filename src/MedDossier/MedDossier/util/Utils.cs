@@ -115,10 +115,10 @@ namespace MedDossier
             FileStream thumb = new FileStream(dst, System.IO.FileMode.Create, FileAccess.Write, FileShare.Delete);
             BufferedStream stream = new BufferedStream(thumb);
             bmThumbnail.Compress(Bitmap.CompressFormat.Jpeg, 80, stream);
-            thumb.Close();
-            thumb.Dispose();
             stream.Close();
             stream.Dispose();
+            thumb.Close();
+            thumb.Dispose();
 
             bmThumbnail.Dispose();
             bm.Dispose();
