@@ -8,7 +8,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.Content.Res;
 using Android.Database;
-using Android.Graphics;
 using Android.Host;
 
 namespace Android.Content
@@ -20,7 +19,6 @@ namespace Android.Content
 		public Resources Resources { get { return Phone.Current.Resources; } }
 		public ContentResolver ContentResolver { get { return Phone.Current.ContentResolver; } }
 		public PackageManager PackageManager { get { return new PackageManager(); } }
-		public Context BaseContext { get { return this; } }
 
 		public string GetString(int resId)
 		{
@@ -35,11 +33,6 @@ namespace Android.Content
 		public Java.Lang.Object GetSystemService(string name)
 		{
 			return name == LocationService ? Phone.Current.LocationManager : null;
-		}
-
-		// Setting the wallpaper leaves this phone's screen as it is.
-		public void SetWallpaper(Bitmap bitmap)
-		{
 		}
 
 		public abstract void StartActivity(Intent intent);

@@ -99,6 +99,13 @@ namespace Android.Graphics.Drawables
 
 		internal string Name { get; private set; }
 	}
+
+	public class BitmapDrawable : Drawable
+	{
+		public BitmapDrawable(Resources res, Android.Graphics.Bitmap bitmap) : base("bitmap " + bitmap.Width + "x" + bitmap.Height)
+		{
+		}
+	}
 }
 
 namespace Android.Media

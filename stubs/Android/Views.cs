@@ -256,6 +256,11 @@ namespace Android.Views
 				LayoutInflater.From(context).Inflate(value, Title, true);
 		}
 
+		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable)
+		{
+			Decor.Background = drawable.Name;
+		}
+
 		internal void SetContent(View view)
 		{
 			Content.RemoveAllViews();

@@ -22,7 +22,7 @@ namespace MedDossier
         public static void SetBackground(Activity a)
         {
             Bitmap bitmap = BitmapFactory.DecodeResource(a.Resources, Resource.Drawable.background_main, new BitmapFactory.Options { InPreferredConfig = Bitmap.Config.Argb8888 });
-            a.BaseContext.SetWallpaper(bitmap);
+            a.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.BitmapDrawable(a.Resources, bitmap));
         }
 
         public static void setInstelling(Activity t, string item, string waarde)
