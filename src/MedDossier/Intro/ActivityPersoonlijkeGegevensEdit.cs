@@ -105,12 +105,11 @@ namespace MedDossier
 			
 			try {
 				date = DateTime.Parse (Session.SessionDossier.Persoonlijk.GeboorteDatum);
+				// Display the stored date
+				UpdateDisplay ();
 			} catch (Exception e) {
 				date = DateTime.Now;
 			}
-
-			// Display the current date
-			UpdateDisplay ();
 		}
 		
 		private void imgID2_Click(object sender, EventArgs e){

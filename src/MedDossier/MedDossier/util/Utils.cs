@@ -171,8 +171,12 @@ namespace MedDossier
             {
                 cursor.MoveToFirst();
                 int data = cursor.GetColumnIndex(MediaStore.ImageColumns.Data);
-                return cursor.GetString(data);
+                string path = cursor.GetString(data);
+                cursor.Close();
+                return path;
             }
+            if (cursor != null)
+                cursor.Close();
             return null;
         }
 

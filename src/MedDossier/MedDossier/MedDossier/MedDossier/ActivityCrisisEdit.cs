@@ -143,8 +143,10 @@ namespace MedDossier
 			Session.SessionDossier.Crisis.HoeTeHandelen = tbxCrisisHoeTeHandelen.Text;
 			Session.SessionDossier.Crisis.ContactNaam = tbxContactpersoonNaam.Text;
 			Session.SessionDossier.Crisis.ContactNummer = tbxContactpersoonNummer.Text;
-			Session.SessionDossier.Crisis.CrisisdienstNaam = tbxCrisisdienstNaam.Text;
-			Session.SessionDossier.Crisis.CrisisdienstNummer = tbxCrisisdienstNummer.Text;
+			if (Utils.getInstelling(this, "ggz") != "1") {
+				Session.SessionDossier.Crisis.CrisisdienstNaam = tbxCrisisdienstNaam.Text;
+				Session.SessionDossier.Crisis.CrisisdienstNummer = tbxCrisisdienstNummer.Text;
+			}
 			Session.SessionDossier.Crisis.Huisarts = txtCrisisHuisarts.Text;
 			Session.SessionDossier.Crisis.Behandelaar = txtCrisisBehandelaar.Text;
 			
