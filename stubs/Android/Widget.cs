@@ -437,7 +437,7 @@ namespace Android.Webkit
 		{
 		}
 
-		// The data is read as a data: URL's, as on Android: a '#' begins its fragment and %XX is a byte.
+		// The data is read as the body of a data: URL, as on Android: a '#' begins its fragment and %XX is a byte.
 		public void LoadData(string data, string mimeType, string encoding)
 		{
 			page = Uri.UnescapeDataString(data.Split('#')[0]);
