@@ -21,7 +21,7 @@ namespace MedDossier
 	public class ActivityAED :  FragmentActivity, ILocationListener
 	{
 		private GoogleMap _map;
-		LatLng lastpos = new Android.Gms.Maps.Model.LatLng(52.2260351, 5.310500300000058);
+		LatLng lastpos = new LatLng(Constants.LAT_DEFAULT, Constants.LON_DEFAULT);
 		ProgressDialog progDialog;
 		LinearLayout linKaart;
 		LocationManager _locMgr;
@@ -30,7 +30,7 @@ namespace MedDossier
 		public async void OnLocationChanged(Location location) {
 			if (_map != null) {
 				lastpos = new LatLng (location.Latitude, location.Longitude);
-				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom (lastpos, 13); 
+				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom (lastpos, Constants.ZOOM_DEFAULT); 
 				_map.MoveCamera (zoom);
 			}
 		}
@@ -86,7 +86,7 @@ namespace MedDossier
 			if (_map == null){
 				Console.WriteLine ("MAP IS NULL");
 			}else{
-				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom(new LatLng(lastpos.Latitude, lastpos.Longitude), 13);  
+				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom(new LatLng(lastpos.Latitude, lastpos.Longitude), Constants.ZOOM_DEFAULT);  
 				_map.MoveCamera (zoom);
 			}
 			Criteria locationCriteria = new Criteria(); 

@@ -21,9 +21,9 @@ namespace MedDossier
 		{
 			base.OnCreate (bundle);
 			
-			edittype = this.Intent.GetIntExtra("edittype", 0);
+			edittype = this.Intent.GetIntExtra("edittype", Constants.SELECT_HUISARTS);
 			
-			if(edittype == 0)
+			if(edittype == Constants.SELECT_HUISARTS)
 			{
 				setActivity(Resource.Layout.Artsen_select, "Selecteer een huisarts", ButtonType.Toevoegen);
 				naam = this.Intent.GetStringExtra("huisarts");

@@ -115,7 +115,7 @@ namespace MedDossier
 		{
 			Intent intent = new Intent(this, typeof(ActivityArtsenSelect));
 			intent.PutExtra("huisarts", txtCrisisHuisarts.Text);
-			intent.PutExtra("edittype", 0);
+			intent.PutExtra("edittype", SELECT_ARTS);
 			StartActivityForResult (intent, SELECT_ARTS);
 		}
 		
@@ -123,7 +123,7 @@ namespace MedDossier
 		{
 			Intent intent = new Intent(this, typeof(ActivityArtsenSelect));
 			intent.PutExtra("behandelaar", txtCrisisBehandelaar.Text);
-			intent.PutExtra("edittype", 1);
+			intent.PutExtra("edittype", SELECT_BEHANDELAAR);
 			StartActivityForResult (intent, SELECT_BEHANDELAAR);
 		}
 

@@ -166,11 +166,11 @@ namespace MedDossier
 					
 					string folder_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 					
-					string new_filename = file_name.Replace(".jpg", "_id" + (requestCode - 2) + ".jpg");
+					string new_filename = file_name.Replace(".jpg", "_id" + (requestCode - CAPTURE_PHOTO) + ".jpg");
 					
 					Utils.createThumbnail(filePath, System.IO.Path.Combine(folder_path, new_filename), 800, 480);
 					
-					if(requestCode - 2 == 1){ // ID 1
+					if(requestCode - CAPTURE_PHOTO == 1){ // ID 1
 						Session.SessionDossier.Persoonlijk.Paspoort.Foto1 = new_filename;
 					} else { // ID 2
 						Session.SessionDossier.Persoonlijk.Paspoort.Foto2 = new_filename;
