@@ -33,8 +33,7 @@ namespace MedDossier
 						var json = JsonValue.Load(r);
 		                if(json.ContainsKey("objects"))
 		                {
-		                    var result = ParseJsonAndLoadAEDs((JsonObject)json);
-		                    return result;
+		                    return ParseJsonAndLoadAEDs((JsonObject)json);
 		                }
 					}
 				}

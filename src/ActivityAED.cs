@@ -27,7 +27,7 @@ namespace MedDossier
 		LocationManager _locMgr;
 		
 		
-		public async void OnLocationChanged(Location location) {
+		public void OnLocationChanged(Location location) {
 			if (_map != null) {
 				lastpos = new LatLng (location.Latitude, location.Longitude);
 				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom (lastpos, Constants.ZOOM_DEFAULT); 
@@ -86,7 +86,7 @@ namespace MedDossier
 			if (_map == null){
 				Console.WriteLine ("MAP IS NULL");
 			}else{
-				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom(new LatLng(lastpos.Latitude, lastpos.Longitude), Constants.ZOOM_DEFAULT);  
+				CameraUpdate zoom = CameraUpdateFactory.NewLatLngZoom(lastpos, Constants.ZOOM_DEFAULT);  
 				_map.MoveCamera (zoom);
 			}
 			Criteria locationCriteria = new Criteria(); 

@@ -41,7 +41,7 @@ namespace MedDossier
 		
 		private void listView_ItemClick (object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
 		{
-			Specialist record = ((ArtsenListAdapter)listAdapter).GetItemAtPosition (e.Position);
+			Specialist record = listAdapter.GetItemAtPosition (e.Position);
 			Session.SessionArts = record;
 		
 			Intent intent = new Intent ();
@@ -55,7 +55,7 @@ namespace MedDossier
 			base.OnResume ();
 
 			RunOnUiThread (() => {
-				(listAdapter).NotifyDataSetChanged ();
+				listAdapter.NotifyDataSetChanged ();
 			});
 			
 			

@@ -67,8 +67,6 @@ namespace MedDossier
 				
 			// if we have an index, grab the data to refine our record
 			if (index != -1) {
-				MedischDossierListAdapter adapter = new MedischDossierListAdapter(this);
-	
 				dossieritem = Session.SessionMiniDossier;
 	
 				tbxOmschrijving.Text = dossieritem.Omschrijving;

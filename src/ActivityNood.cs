@@ -150,11 +150,11 @@ namespace MedDossier
             				{
                 				if (i < addresses[0].MaxAddressLineIndex)
                 				{
-                    				txtLocation.Append(addresses[0].GetAddressLine(i).ToString() + ",");
+                    				txtLocation.Append(addresses[0].GetAddressLine(i) + ",");
                 				}
                 				else
                 				{
-                    				txtLocation.Append(addresses[0].GetAddressLine(i).ToString());
+                    				txtLocation.Append(addresses[0].GetAddressLine(i));
                 				}
             				}
 						}

@@ -105,12 +105,11 @@ namespace MedDossier
             }
             else
             {
-                bool success = false;
-                success = RequestWindowFeature(WindowFeatures.CustomTitle);
+                bool success = RequestWindowFeature(WindowFeatures.CustomTitle);
                 SetContentView(layout);
                 if (success)
                 {
-					Window.SetFeatureInt (global::Android.Views.WindowFeatures.CustomTitle, Resource.Layout.customTitleLayout);
+					Window.SetFeatureInt (WindowFeatures.CustomTitle, Resource.Layout.customTitleLayout);
                 }
             }
 

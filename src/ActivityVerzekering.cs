@@ -48,7 +48,7 @@ namespace MedDossier
 		{
 
 			Intent callIntent = new Intent(Intent.ActionCall);
-			callIntent.SetData(global::Android.Net.Uri.Parse ("tel:" + Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber));
+			callIntent.SetData(Android.Net.Uri.Parse ("tel:" + Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber));
 			this.StartActivity(callIntent);
 		}
 

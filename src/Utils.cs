@@ -41,8 +41,7 @@ namespace MedDossier
         public static Android.Net.Uri GetUri(Activity t)
         {
             bool SdInstalled = Android.OS.Environment.ExternalStorageState.Equals(Android.OS.Environment.MediaMounted);
-            Android.Net.Uri uri = t.ContentResolver.Insert(SdInstalled ? MediaStore.Images.Media.ExternalContentUri : MediaStore.Images.Media.InternalContentUri, new ContentValues());
-            return uri;
+            return t.ContentResolver.Insert(SdInstalled ? MediaStore.Images.Media.ExternalContentUri : MediaStore.Images.Media.InternalContentUri, new ContentValues());
         }
 
         public static void setList(TableRow tbr, List<string> items, Type act, Activity a)
