@@ -109,8 +109,8 @@ namespace MedDossier
 		}
 
 		void ListClicked (object sender, DialogClickEventArgs e) {
-			string[] confirmValues = Resources.GetStringArray(Resource.Array.Allergietype);
-			txtAllergieTypeEdit.Text = confirmValues[e.Which];
+			string[] allergieTypes = Resources.GetStringArray(Resource.Array.Allergietype);
+			txtAllergieTypeEdit.Text = allergieTypes[e.Which];
 			txtAllergieTypeEdit.ContentDescription = e.Which.ToString();
 		}
 		

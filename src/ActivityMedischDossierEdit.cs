@@ -154,10 +154,10 @@ namespace MedDossier
 				String[] pieces = pathfoto.Split ('/');
 				String fileFilename = pieces[(pieces.Length-1)];
 				                
-				string sdDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+				string personalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
 				var imageThumbFilename = fileFilename.Replace (".jpg", "_thumb.jpg");
-				Utils.createThumbnail(pathfoto, Path.Combine(sdDir, imageThumbFilename), 800, 480);
+				Utils.createThumbnail(pathfoto, Path.Combine(personalFolder, imageThumbFilename), 800, 480);
 
 				dossieritem.Fotos.Add(imageThumbFilename);
 				

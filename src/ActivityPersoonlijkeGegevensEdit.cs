@@ -101,7 +101,7 @@ namespace MedDossier
 			tbxBSN.Text = Session.SessionDossier.Persoonlijk.BurgerServiceNummer;
 			tbxVerzekeraar.Text = Session.SessionDossier.Persoonlijk.Verzekering.Verzekeraar;
 			tbxPolisnummer.Text = Session.SessionDossier.Persoonlijk.Verzekering.Klantnummer;
-			tbxVerzekeraarTelefoonnummer.Text = Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber;
+			tbxVerzekeraarTelefoonnummer.Text = Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer;
 			
 			try {
 				date = DateTime.Parse (Session.SessionDossier.Persoonlijk.GeboorteDatum);
@@ -199,7 +199,7 @@ namespace MedDossier
 			Session.SessionDossier.Persoonlijk.BurgerServiceNummer = tbxBSN.Text;
 			Session.SessionDossier.Persoonlijk.Verzekering.Verzekeraar = tbxVerzekeraar.Text;
 			Session.SessionDossier.Persoonlijk.Verzekering.Klantnummer = tbxPolisnummer.Text;
-			Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber = tbxVerzekeraarTelefoonnummer.Text;
+			Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer = tbxVerzekeraarTelefoonnummer.Text;
 
 		}
 		
@@ -242,8 +242,8 @@ namespace MedDossier
 		void NiksClicked (object sender, DialogClickEventArgs e) { }
 
 		void ListClicked (object sender, DialogClickEventArgs e) {
-			string[] confirmValues = Resources.GetStringArray(Resource.Array.Geslacht);
-			txtGeslacht.Text = confirmValues[e.Which];
+			string[] geslachten = Resources.GetStringArray(Resource.Array.Geslacht);
+			txtGeslacht.Text = geslachten[e.Which];
 			txtGeslacht.ContentDescription = e.Which.ToString();
 		}
 

@@ -117,7 +117,7 @@ namespace MedDossier
 	        txtPersoonlijkeGegevensBSN.Text = Session.SessionDossier.Persoonlijk.BurgerServiceNummer;
 			txtPersoonlijkeGegevensVerzekeraar.Text = Session.SessionDossier.Persoonlijk.Verzekering.Verzekeraar;
 			txtPersoonlijkeGegevensPolisnummer.Text = Session.SessionDossier.Persoonlijk.Verzekering.Klantnummer;
-			txtPersoonlijkeGegevensTelefoonnummerVerzekeraar.Text = Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber;
+			txtPersoonlijkeGegevensTelefoonnummerVerzekeraar.Text = Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer;
 		}
 		
 		void btnTop_Click (object sender, EventArgs e)

@@ -24,7 +24,7 @@ namespace MedDossier
 		
 		int index;
 		
-		const int ALERGIETYPE_DIALOG_ID = 1;
+		const int HULPMIDDELTYPE_DIALOG_ID = 1;
 		const int VERWIJDER_DIALOG_ID = 2;
 		const int VERPLICHT_DIALOG_ID = 3;
 		
@@ -39,7 +39,7 @@ namespace MedDossier
 			btnVerwijderen = FindViewById<Button>(Resource.Id.btnVerwijderen);
 			btnProtheseTypepicker = FindViewById<Button>(Resource.Id.btnProtheseTypepicker);
 			
-		    btnProtheseTypepicker.Click += (a, c) => ShowDialog (ALERGIETYPE_DIALOG_ID);
+		    btnProtheseTypepicker.Click += (a, c) => ShowDialog (HULPMIDDELTYPE_DIALOG_ID);
 			
 			index = Intent.GetIntExtra ("index", -1);
 			
@@ -118,7 +118,7 @@ namespace MedDossier
 		            alert3.SetPositiveButton (GetString (Resource.String.blOk), NiksClicked);
 					
 					return alert3.Create ();
-				case ALERGIETYPE_DIALOG_ID:
+				case HULPMIDDELTYPE_DIALOG_ID:
 		            AlertDialog.Builder alert4 = new AlertDialog.Builder(this);
 
 		            alert4.SetTitle ("Type");

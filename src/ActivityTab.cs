@@ -86,14 +86,14 @@ namespace MedDossier
 
 			TabHost.TabSpec spec = TabHost.NewTabSpec(label);
 
-			View inflater = LayoutInflater.From(this).Inflate(Resource.Layout.tab_indicator, TabWidget, false);
-			TextView tvTitle = (TextView)inflater.FindViewById(Resource.Id.tabsText);
+			View indicator = LayoutInflater.From(this).Inflate(Resource.Layout.tab_indicator, TabWidget, false);
+			TextView tvTitle = (TextView)indicator.FindViewById(Resource.Id.tabsText);
 			tvTitle.Text = label;
 
-            ImageView image = (ImageView)inflater.FindViewById(Resource.Id.tabsImage);
+            ImageView image = (ImageView)indicator.FindViewById(Resource.Id.tabsImage);
 			image.SetImageResource(tabresource);
 
-			spec.SetIndicator (inflater);
+			spec.SetIndicator (indicator);
 
 			spec.SetContent (intent);
 			TabHost.AddTab (spec);

@@ -48,7 +48,7 @@ namespace MedDossier
 		{
 
 			Intent callIntent = new Intent(Intent.ActionCall);
-			callIntent.SetData(Android.Net.Uri.Parse ("tel:" + Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber));
+			callIntent.SetData(Android.Net.Uri.Parse ("tel:" + Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer));
 			this.StartActivity(callIntent);
 		}
 
@@ -76,11 +76,11 @@ namespace MedDossier
 			tbrVerzekering.Visibility = ViewStates.Visible;
 			this.btnVerzekering.Click -= new EventHandler (btnVerzekering_Click);
 			this.btnVerzekering.Click += new EventHandler (btnVerzekering_Click);
-			if (Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber == string.Empty || Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber == null) {
+			if (Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer == string.Empty || Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer == null) {
 				tbrVerzekering.Visibility = ViewStates.Invisible;
 			} else {
 				tbrVerzekering.Visibility = ViewStates.Visible;
-				this.btnVerzekering.Text = "Bel " + Session.SessionDossier.Persoonlijk.Verzekering.EnsuranceNumber;
+				this.btnVerzekering.Text = "Bel " + Session.SessionDossier.Persoonlijk.Verzekering.Telefoonnummer;
 			}
 
 			this.txtVerzekering.Text = Session.SessionDossier.Persoonlijk.Verzekering.Verzekeraar;

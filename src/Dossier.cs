@@ -544,10 +544,10 @@ namespace MedDossier
 
 		#endregion
 
-		#region VerzekeringsNummer
+		#region Telefoonnummer
 
 		[XmlElement("EnsuranceNumber")]
-		public string EnsuranceNumber { get; set; }
+		public string Telefoonnummer { get; set; }
 
 		#endregion
 
