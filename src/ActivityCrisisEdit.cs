@@ -115,7 +115,7 @@ namespace MedDossier
 		{
 			Intent intent = new Intent(this, typeof(ActivityArtsenSelect));
 			intent.PutExtra("huisarts", txtCrisisHuisarts.Text);
-			intent.PutExtra("edittype", SELECT_ARTS);
+			intent.PutExtra("edittype", Constants.SELECT_HUISARTS);
 			StartActivityForResult (intent, SELECT_ARTS);
 		}
 		
@@ -123,7 +123,7 @@ namespace MedDossier
 		{
 			Intent intent = new Intent(this, typeof(ActivityArtsenSelect));
 			intent.PutExtra("behandelaar", txtCrisisBehandelaar.Text);
-			intent.PutExtra("edittype", SELECT_BEHANDELAAR);
+			intent.PutExtra("edittype", Constants.SELECT_BEHANDELAAR);
 			StartActivityForResult (intent, SELECT_BEHANDELAAR);
 		}
 
