@@ -154,10 +154,8 @@ namespace MedDossier
 				String[] pieces = pathfoto.Split ('/');
 				String fileFilename = pieces[(pieces.Length-1)];
 				                
-				string personalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-
 				var imageThumbFilename = fileFilename.Replace (".jpg", "_thumb.jpg");
-				Utils.createThumbnail(pathfoto, Path.Combine(personalFolder, imageThumbFilename), 800, 480);
+				Utils.createThumbnail(pathfoto, Path.Combine(Utils.PersonalFolder(), imageThumbFilename), 800, 480);
 
 				dossieritem.Fotos.Add(imageThumbFilename);
 				

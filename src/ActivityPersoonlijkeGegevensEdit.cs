@@ -164,11 +164,9 @@ namespace MedDossier
 					string[] arrpath = filePath.Split ('/');
 					string file_name = arrpath[arrpath.Length - 1];
 					
-					string folder_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-					
 					string new_filename = file_name.Replace(".jpg", "_id" + (requestCode - CAPTURE_PHOTO) + ".jpg");
 					
-					Utils.createThumbnail(filePath, System.IO.Path.Combine(folder_path, new_filename), 800, 480);
+					Utils.createThumbnail(filePath, System.IO.Path.Combine(Utils.PersonalFolder(), new_filename), 800, 480);
 					
 					if(requestCode - CAPTURE_PHOTO == 1){ // ID 1
 						Session.SessionDossier.Persoonlijk.Paspoort.Foto1 = new_filename;
